@@ -29,18 +29,18 @@ public class menu : MonoBehaviour
 	public GUISkin mySkin;
 	public int playerHealth;
 	/// <summary>
-	/// Screen size is read once when the component is created, so later resolution or orientation
-	/// changes do not move the layout.
+	/// Screen size is read once in Start, so later resolution or orientation changes do not move
+	/// the layout.
 	/// </summary>
-	private float SW= Screen.width;
-	private float SH= Screen.height;
+	private float SW;
+	private float SH;
 	public GameObject MenuAudio;
 	
 	/// <summary>
 	/// A square with sides 25.6% of screen height, in the bottom-left corner. For example, at 1080
 	/// px high it is about 276 px square and starts at y ≈ 804.
 	/// </summary>
-	private Rect rectTryMe = new Rect(0,Screen.height - Screen.height*0.256f,Screen.height*0.256f,Screen.height*0.256f);
+	private Rect rectTryMe;
 	private bool istexTryMe = true;
 	private Texture texTryMe;
 	
@@ -48,6 +48,9 @@ public class menu : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
+		SW= Screen.width;
+		SH= Screen.height;
+		rectTryMe = new Rect(0,Screen.height - Screen.height*0.256f,Screen.height*0.256f,Screen.height*0.256f);
 		// Any stored value other than "False", including a missing key, becomes "True". So music
 		// and sound default to on, and OnGUI only ever sees these two strings.
 		if(PlayerPrefs.GetString("MusicOn") =="False")	{

@@ -67,9 +67,15 @@ namespace UnityEngine {
 		public static float timeScale = 1;
 	}
 
+	// Scripts are made on the loading thread, where the engine refuses screen reads (constructors, field initializers).
 	public static class Screen {
-		public static int width;
-		public static int height;
+		static int w, h;
+		public static int width { get { return Read(w); } set { w = value; } }
+		public static int height { get { return Read(h); } set { h = value; } }
+		static int Read(int size) {
+			if (PlayerLoop.loading) throw new InvalidOperationException("Screen can only be read on the main thread, in Awake, Start or later");
+			return size;
+		}
 	}
 
 	public static class Input {
@@ -145,6 +151,7 @@ namespace UnityEngine {
 		public static bool quit;
 		internal static double time;
 		internal static int frame;
+		internal static bool loading;
 		static Func<int, MonoBehaviour[]> buildLevel;
 
 		// A new run: empty PlayerPrefs, time running, level 0 built.
@@ -154,7 +161,12 @@ namespace UnityEngine {
 			Time.timeScale = 1;
 			quit = false;
 			Application.levelToLoad = -1;
-			scripts = buildLevel(Application.loadedLevel = 0);
+			Load(0);
+		}
+
+		static void Load(int level) {
+			loading = true;
+			try { scripts = buildLevel(Application.loadedLevel = level); } finally { loading = false; }
 		}
 
 		// Start, Update, coroutines, OnGUI; then the level load asked for, if any. True when a level was loaded.
@@ -171,7 +183,7 @@ namespace UnityEngine {
 			click = null;
 			keysDown.Clear();
 			if (Application.levelToLoad < 0) return false;
-			scripts = buildLevel(Application.loadedLevel = Application.levelToLoad);
+			Load(Application.levelToLoad);
 			Application.levelToLoad = -1;
 			return true;
 		}
