@@ -34,7 +34,7 @@ public class Player {
 			return new MonoBehaviour[] { new menu { mySkin = new GUISkin { customStyles = new[] { new GUIStyle() } }, style = new GUIStyle() } };
 		return new MonoBehaviour[] {
 			new heightmonitorjs { camPos = camera, guiSkin = new GUISkin(), Background_Image = Art("Background_Image"), Pause = Art("Pause"),
-				Resume1 = Art("Resume1"), Menu = Art("Menu"), Restart = Art("Restart"), LevelFailed = Art("LevelFailed") },
+				Resume1 = Art("Resume1"), Menu = Art("Menu"), Restart = Art("Restart"), LevelFailed = Art("LevelFailed"), style = new GUIStyle() },
 			new TimeClass_Java { guiSkin = new GUISkin(), G_OverSkin = new GUISkin(), style = new GUIStyle(), Restart = Art("Restart"),
 				Menu = Art("Menu"), LevelCompleted = Art("LevelCompleted"), HighScore = HighScore },
 		};

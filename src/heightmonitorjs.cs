@@ -21,7 +21,7 @@ public class heightmonitorjs : MonoBehaviour {
 	private Texture Resume;
 	private Texture MainMenu;
 	
-	private GUIStyle style;
+	public GUIStyle style;
 	public Texture LevelFailed;
 	
 	void Update(){		

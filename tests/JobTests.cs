@@ -169,6 +169,7 @@ public class JobTests {
 	public void PauseStopsTimeAndOnlyTheFirstPauseOfALevelShowsAnInterstitial() {
 		Click("play1");
 		Click("Pause");
+		Assert.NotNull(GUI.skin.button);
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Shows("Background_Image") && Shows("Resume1"));
 		Click("Resume1");
