@@ -36,22 +36,16 @@ public class heightmonitorjs : MonoBehaviour {
 	/// of 15.
 	/// </summary>
 	public virtual IEnumerator curVelocity(float waitTime){
-		var previous  = default(float);
-	   	var current = default(float);
-	   	var distance = default(float);
-	   	var velocity = default(float);
-	
-	   	previous = camPos.position.y;
+	   	float previous = camPos.position.y;
 	   	yield return new WaitForSeconds(waitTime);
-	   	current = camPos.position.y;
+	   	float current = camPos.position.y;
 	   
-		distance = current - previous;
+		float distance = current - previous;
 		distance *= -1;
 
-	   	velocity = distance / waitTime;
-	   	if (velocity >= 0) {} else 
-	   	velocity = 0;
-	   	globalvelocity = (velocity);
+	   	float velocity = distance / waitTime;
+	   	if (velocity < 0) velocity = 0;
+	   	globalvelocity = velocity;
 		
 		
 		
@@ -62,8 +56,6 @@ public class heightmonitorjs : MonoBehaviour {
 	
 	void OnGUI()
 	{	
-		GUISkin currentSkin = guiSkin;
-						
 		// ADenabled is never set back to true, so only the first pause in a scene shows an
 		// interstitial.
 		if (GUI.Button(new Rect(20,20,100, 100), Pause)){
