@@ -1,5 +1,5 @@
-// One test a job of ../shared/JOBS.md, through the example player's levels and frames, clicking where
-// the screen puts each button; with them, the rules the jobs rest on.
+// One test a job of the menu and the race level, through the example player's levels and frames,
+// clicking where the screen puts each button; with them, the rules the jobs rest on.
 using System;
 using System.IO;
 using System.Linq;
